@@ -1,0 +1,7 @@
+namespace CE.Interface
+{
+    public interface IEnableIISFeatures : IObjectBase
+    {
+        bool SetupIIS();
+    }
+}

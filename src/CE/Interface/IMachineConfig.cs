@@ -1,0 +1,7 @@
+namespace CE.Interface
+{
+    public interface IMachineConfig : IObjectBase
+    {
+        bool AddAtlantisEntries();
+    }
+}

@@ -1,0 +1,7 @@
+namespace CE.Interface
+{
+    public interface IPowerShellExists : IObjectBase
+    {
+        bool IsPowershellExists();
+    }
+}
