@@ -71,6 +71,24 @@ namespace CE.ActivateEngine.Tests
         }
 
         [Theory]
+        [InlineData("2", "Sales", "sales.local")]
+        [InlineData("3", "MobileSales", "mobilesales.local")]
+        public void SalesAndMobileSalesSetUpTheirSite(string choice, string site, string host)
+        {
+            var output = Run(choice);
+
+            for (var step = 1; step <= 4; step++)
+            {
+                Assert.Matches(string.Format(@"Step 7\.{0}: .*\n.*\nTrue\n", step), output);
+            }
+            var commands = File.ReadAllText(Windows("commands.log"));
+            Assert.Contains(string.Format("Import-Module WebAdministration; New-WebAppPool -Name '{0}'\n", site), commands);
+            Assert.Contains(string.Format("New-Website -Name '{0}' -ApplicationPool '{0}' -PhysicalPath 'C:\\inetpub\\wwwroot' -HostHeader '{1}'\n", site, host), commands);
+            Assert.Contains(string.Format("New-WebBinding -Name '{0}' -Protocol https -Port 443 -HostHeader '{1}'\n", site, host), commands);
+            Assert.Contains(string.Format("New-SelfSignedCertificate -DnsName '{1}' -CertStoreLocation Cert:\\LocalMachine\\My; (Get-WebBinding -Name '{0}' -Protocol https).AddSslCertificate(", site, host), commands);
+        }
+
+        [Theory]
         [InlineData("1")]
         [InlineData("2")]
         public void PowerShellMissingStopsAfterStepTwo(string choice)

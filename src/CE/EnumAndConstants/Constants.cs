@@ -27,5 +27,10 @@ namespace CE.EnumAndConstants
         public const string EnvironmentValue = "Local";
         public const string AtlantisUrlKey = "AtlantisUrl";
         public const string AtlantisUrlValue = "http://atlantis.local";
+
+        public const string WebAdministration = "Import-Module WebAdministration; ";
+        public const string HostNameFormat = "{0}.local";
+        public const string PhysicalPath = @"C:\inetpub\wwwroot";
+        public const int HttpsPort = 443;
     }
 }

@@ -18,6 +18,7 @@ namespace CE.ObjectFactory
             factory.Register<IAtlantisDeveloperSetup, AtlantisDeveloperSetup>();
             factory.Register<IHostEntries, HostEntries>();
             factory.Register<IMachineConfig, MachineConfig>();
+            factory.Register<ISetupIIS, SetupIIS>();
             return factory;
         }
     }
