@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace Costura
 {
@@ -184,6 +185,7 @@ namespace Costura
         /// <summary>
         /// Attach the assembly loader. This should be run as soon as possible
         /// </summary>
+        [ModuleInitializer]
         public static void Attach()
         {
             // The handler is called only after normal probing has failed to find an assembly.

@@ -56,6 +56,7 @@ namespace CE.ActivateEngine.Tests
         {
             var output = Run("1");
 
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(Program), "*.dll"));
             for (var step = 1; step <= 7; step++)
             {
                 Assert.Matches(string.Format(@"Step {0}: .*\n(.*\n)?True\n", step), output);
