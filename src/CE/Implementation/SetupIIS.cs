@@ -44,7 +44,7 @@ namespace CE.Implementation
 
         public bool AddCertificateToStore()
         {
-            return RunWebAdministration(string.Format("$cert = New-SelfSignedCertificate -DnsName '{1}' -CertStoreLocation Cert:\\LocalMachine\\My; (Get-WebBinding -Name '{0}' -Protocol https).AddSslCertificate($cert.Thumbprint, 'My')", SiteName, HostName));
+            return RunWebAdministration(string.Format("$cert = New-SelfSignedCertificate -DnsName '{0}' -CertStoreLocation Cert:\\LocalMachine\\My; (Get-WebBinding -Name '{1}' -Protocol https).AddSslCertificate($cert.Thumbprint, 'My')", HostName, SiteName));
         }
 
         private static bool RunWebAdministration(string command)
