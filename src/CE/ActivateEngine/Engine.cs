@@ -183,7 +183,7 @@ namespace CE.ActivateEngine
         /// <summary>
         /// Runs exactly the Sales steps and returns their result.
         /// </summary>
-        public bool ConfigureMobielSales()
+        public bool ConfigureMobileSales()
         {
             bool isSuccess = false;
             isSuccess = ConfigureSales();
@@ -234,7 +234,7 @@ namespace CE.ActivateEngine
             else if (StaticEntities.SelectedSite == ConfigureSiteEnum.MobileSales)
             {
                 Console.WriteLine("Make sure you have the latest code on Mobile Sale, IDP, MYA, Cart and resources");
-                new EngineBase().ConfigureMobielSales();
+                new EngineBase().ConfigureMobileSales();
                 Console.WriteLine("Change the physical path in IIS to appropriate mapped local folder");
             }
             else
