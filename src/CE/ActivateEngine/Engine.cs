@@ -185,9 +185,7 @@ namespace CE.ActivateEngine
         /// </summary>
         public bool ConfigureMobileSales()
         {
-            bool isSuccess = false;
-            isSuccess = ConfigureSales();
-            return isSuccess;
+            return ConfigureSales();
         }
     }
     class Program : EngineBase
